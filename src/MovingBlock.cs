@@ -29,8 +29,8 @@ public class MovingBlock : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D collision){
         GameObject other = collision.gameObject;
-        if(other.tag != "Player"){ //changes direction of moving platfrom if it hits an object except the player
-            // Any contact other than the player reverses direction.
+        if(other.tag != "Player" && other.tag != "KillBox"){ //changes direction of moving platfrom if it hits an object except the player
+            // Any contact other than the player reverses direction; a kill box turns the block itself.
             movingLeft = !movingLeft;
         }
     }

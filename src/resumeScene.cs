@@ -8,7 +8,6 @@ public class resumeScene : MonoBehaviour
     {
         // GameObject.Find only finds active objects, so the panel must start active.
         pausePanel = GameObject.Find("PausePanel");
-        pausePanel.SetActive(false);
     }
 
     public void ContinueGame()

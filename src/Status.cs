@@ -136,6 +136,7 @@ public class Status : MonoBehaviour
                 }
                 break;
             case 'h':
+                Manager.appleCount++;
                 changeHealth('+');
                 break;
         }

@@ -155,12 +155,15 @@ public class Manager : MonoBehaviour
             traps = GameObject.FindGameObjectsWithTag("Trap");
             // Active jump, armor and speed effects are applied again for the new level.
             if(playStatus.hasJump){
+                playStatus.hasJump = false;
                 playStatus.addEffect('j');
             }
             if(playStatus.isArmored){
+                playStatus.isArmored = false;
                 playStatus.addEffect('a');
             }
             if(playStatus.isFast){
+                playStatus.isFast = false;
                 playStatus.addEffect('f');
             }
         }

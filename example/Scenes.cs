@@ -82,7 +82,7 @@ public static class Scenes
         manager.levels = new Level[LevelCount];
         for (int i = 0; i < LevelCount; i++)
         {
-            manager.levels[i] = Level(i, player, bolt, prefabs);
+            manager.levels[i] = BuildLevel(i, player, bolt, prefabs);
         }
     }
 
@@ -90,7 +90,7 @@ public static class Scenes
     /// One level, 100 units to the right of the last: ground from the start to the objective, a kill
     /// box below, a zone between two turn-around boxes, and the level's traps and platforms.
     /// </summary>
-    static Level Level(int i, GameObject player, GameObject bolt, GameObject[] prefabs)
+    static Level BuildLevel(int i, GameObject player, GameObject bolt, GameObject[] prefabs)
     {
         float x = 100f * i;
         GameObject root = Make("Level" + (i + 1), active: false);

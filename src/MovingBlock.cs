@@ -29,7 +29,7 @@ public class MovingBlock : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D collision){
         GameObject other = collision.gameObject;
-        if(other.tag != "Player" && other.tag != "KillBox"){ //changes direction of moving platfrom if it hits an object except the player
+        if(other.tag != "Player" && other.tag != "KillBox"){ //changes direction of moving platfrom if it hits an object except the player or a kill box
             // Any contact other than the player reverses direction; a kill box turns the block itself.
             movingLeft = !movingLeft;
         }

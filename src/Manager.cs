@@ -74,7 +74,7 @@ public class Manager : MonoBehaviour
         timer.text = min.ToString() + " m "+ totalTime.ToString("00") + " s ";
         deathText.text = (numDeaths).ToString();
 
-        if(levels[currLevel].getComplete()){
+        if(currLevel < levels.Length && levels[currLevel] != null && levels[currLevel].getComplete()){
             //all level will have all the data required to chnane the global variables
             Debug.Log(levels[currLevel].actDiffCalc());
             // Difficulty mirrors the deviation: E + (E - A). Expected 100 and actual 112 give 88
@@ -138,12 +138,12 @@ public class Manager : MonoBehaviour
             levels[currLevel].gameObject.SetActive(false);
             currLevel++;
 
-            if(levels[currLevel] != null){
+            if(currLevel < levels.Length && levels[currLevel] != null){
                 levels[currLevel].gameObject.SetActive(true);
             }
 
             // On a replay after resetGame, this spawns the player and refills the zones.
-            if(resetCount >= 1 && levels[currLevel] != null){
+            if(resetCount >= 1 && currLevel < levels.Length && levels[currLevel] != null){
                 levels[currLevel].resetPlayer();
                 foreach(Zone z in levels[currLevel].zones){
                     if(z != null){
@@ -182,7 +182,7 @@ public class Manager : MonoBehaviour
             foreach(GameObject i in itemRef){
                 Destroy(i);
             }
-            if(levels[currLevel] != null){
+            if(currLevel < levels.Length && levels[currLevel] != null){
                 levels[currLevel].gameObject.SetActive(false);
             }
             totalDeathtext.text = numDeaths.ToString();
@@ -209,6 +209,8 @@ public class Manager : MonoBehaviour
             }
         }
         numDeaths = 0;
+        min = 0;
+        totalTime = 0;
         setDiff = 100f;
         appleCount = 0;
         currLevel = 0;

@@ -255,11 +255,13 @@ public class JobTests
     public void J11_after_the_15th_level_the_end_screen_shows_the_totals_and_replay_starts_again()
     {
         Manager manager = Play.Game();
+        manager.levels = manager.levels.Take(15).ToArray();
         for (int level = 0; level < 15; level++)
         {
             manager.levels[Manager.currLevel].isComplete = true;
             Play.Frames(1);
         }
+        Play.Frames(1);
         Assert.True(manager.endScreen.activeSelf);
         Assert.False(manager.GetComponent<AudioSource>().isPlaying);
         Assert.Null(Play.Player);
@@ -270,6 +272,7 @@ public class JobTests
 
         manager.resetGame();
         Play.Frames(1);
+        Assert.Equal(Time.deltaTime, Manager.totalTime, 3);
         Assert.False(manager.endScreen.activeSelf);
         Assert.Equal(0, Manager.currLevel);
         Assert.True(manager.levels[0].gameObject.activeSelf);

@@ -180,6 +180,7 @@ public class RuleTests
     [Fact]
     public void the_start_plays_typed_commands_and_names_an_unknown_one()
     {
+        UnityEngine.Random.InitState(7);
         UnityEngine.SceneManagement.SceneManager.sceneBuilder = Scenes.Build;
         UnityEngine.SceneManagement.SceneManager.LoadScene(0);
         Assert.StartsWith("level 1 |", Program.Run("play"));

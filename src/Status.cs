@@ -93,9 +93,9 @@ public class Status : MonoBehaviour
     /// <summary>
     /// Unknown characters fall through the switch and do nothing.
     /// </summary>
-    public void addEffect(char s)
+    public void addEffect(char effect)
     {
-        switch (s)
+        switch (effect)
         {
             // A poison pickup costs one health, the same as a hit.
             case 'p':

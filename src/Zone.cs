@@ -51,7 +51,7 @@ public class Zone : MonoBehaviour
     public void createObjects()
     {
         // generate a random number to determine how many of each Objects to add
-        numObjects = Random.Range(1f, (float)objLim);
+        numObjects = Random.Range(1f, objLim);
         // Sized to objLim; slots that are not filled stay null and are skipped when spawning, but
         // still get a position.
         spawnedObjects = new GameObject[objLim];
@@ -148,9 +148,9 @@ public class Zone : MonoBehaviour
         foreach (GameObject spawn in spawnedObjects)
         {
             // set a random x and y using the area of the map piece
-            Vector2 eachMax = new Vector2(Random.Range(-maxDist.x, maxDist.x), Random.Range(0, maxDist.y));
+            Vector2 spawnOffset = new Vector2(Random.Range(-maxDist.x, maxDist.x), Random.Range(0, maxDist.y));
             // spawn the object at the spawned point based on the localScale
-            Vector2 coordinates = zoneSpawnPos + eachMax;
+            Vector2 coordinates = zoneSpawnPos + spawnOffset;
             objPos[index] = coordinates;
             index++;
             if (spawn != null)

@@ -19,14 +19,12 @@ public class Collision : MonoBehaviour
     void OnTriggerEnter2D(Collider2D collision){
         GameObject other = collision.gameObject;
         if(other.tag == "Player"){
-            Vector2 force;
-            force = new Vector2();
             Rigidbody2D displace = other.GetComponent<Rigidbody2D>();
             Rigidbody2D forceOrigin = e.GetComponent<Rigidbody2D>();
             
             // Points from the enemy to the player; normalized so the push does not depend on
             // distance.
-            force = displace.transform.position - forceOrigin.transform.position;
+            Vector2 force = displace.transform.position - forceOrigin.transform.position;
             if(s.isArmored){
                 s.destoryArmor(true);
                 // The two minus signs cancel, pushing the player away from the enemy; armor takes

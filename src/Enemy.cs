@@ -54,8 +54,7 @@ public class Enemy : MonoBehaviour
     /// </summary>
     public void flip(){
         facingLeft = !facingLeft;
-        Vector3 scaler;
-        scaler = transform.localScale;
+        Vector3 scaler = transform.localScale;
         scaler.x = scaler.x * -1;
         transform.localScale = scaler;
 

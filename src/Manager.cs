@@ -37,7 +37,6 @@ public class Manager : MonoBehaviour
     {
         playStatus = GameObject.FindGameObjectWithTag("GameController").GetComponent<Status>();
         gotHitOnce = false;
-        traps = new GameObject[50];
         traps = GameObject.FindGameObjectsWithTag("Trap");
 
         currLevel = 0;

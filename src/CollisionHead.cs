@@ -27,10 +27,10 @@ public class CollisionHead : MonoBehaviour
         if(other.tag == "Player"){
             
             hitSound.Play();
-            Rigidbody2D force = other.GetComponent<Rigidbody2D>();
+            Rigidbody2D playerBody = other.GetComponent<Rigidbody2D>();
             // The bounce along this object's up direction happens whether or not the player is
             // armored; armor is lost instead of health.
-            force.AddForce(transform.up * 1250);
+            playerBody.AddForce(transform.up * 1250);
             if(!s.isArmored){
                 s.changeHealth('-');
             }else{

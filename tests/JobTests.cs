@@ -3,11 +3,11 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>One test a job of shared/JOBS.md, played on the scene that the start builds.</summary>
+/// <summary>One test a job of the game, played on the scene that the start builds.</summary>
 public class JobTests
 {
     [Fact]
-    public void J1_the_player_runs_jumps_only_from_the_ground_and_crouches()
+    public void the_player_runs_jumps_only_from_the_ground_and_crouches()
     {
         Play.Game();
         Play.Clear("Enemy");
@@ -40,7 +40,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_items_heal_poison_and_give_each_boost_with_its_icon()
+    public void items_heal_poison_and_give_each_boost_with_its_icon()
     {
         Play.Game();
         Play.Clear("Enemy");
@@ -68,7 +68,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_goblins_walk_turn_at_turn_around_boxes_and_ranged_ones_shoot_every_5_s()
+    public void goblins_walk_turn_at_turn_around_boxes_and_ranged_ones_shoot_every_5_s()
     {
         Play.Game();
         Play.Clear("Enemy");
@@ -91,7 +91,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_a_goblin_body_costs_a_heart_or_the_armour_and_pushes_the_player_off()
+    public void a_goblin_body_costs_a_heart_or_the_armour_and_pushes_the_player_off()
     {
         Play.Game();
         Play.Clear("Enemy");
@@ -111,7 +111,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_landing_on_a_goblin_head_bounces_the_player_and_costs_its_armour_then_its_health()
+    public void landing_on_a_goblin_head_bounces_the_player_and_costs_its_armour_then_its_health()
     {
         Play.Game();
         Play.Clear("Enemy");
@@ -132,7 +132,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_bolt_throwers_fire_from_145_and_a_bolt_costs_a_heart_and_is_removed()
+    public void bolt_throwers_fire_from_145_and_a_bolt_costs_a_heart_and_is_removed()
     {
         Play.Game(144f);
         Assert.Null(GameObject.Find("boltThrower"));
@@ -146,7 +146,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_a_falling_trap_drops_when_the_player_passes_under_and_is_put_back_on_respawn()
+    public void a_falling_trap_drops_when_the_player_passes_under_and_is_put_back_on_respawn()
     {
         Play.Game(115f);
         Play.Clear("Enemy");
@@ -167,7 +167,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_platforms_move_turn_orbit_rise_and_carry_the_player()
+    public void platforms_move_turn_orbit_rise_and_carry_the_player()
     {
         Play.Game(120f);
         Play.Clear("Enemy");
@@ -199,7 +199,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_a_death_resets_hearts_boosts_goblins_and_items_and_the_player_reappears_at_the_start()
+    public void a_death_resets_hearts_boosts_goblins_and_items_and_the_player_reappears_at_the_start()
     {
         Manager manager = Play.Game();
         Zone zone = Play.Zone;
@@ -221,7 +221,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_reaching_the_objective_opens_the_next_level_at_the_adapted_difficulty()
+    public void reaching_the_objective_opens_the_next_level_at_the_adapted_difficulty()
     {
         Manager manager = Play.Game();
         Play.Clear("Enemy");
@@ -241,7 +241,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_a_zone_spawns_one_to_objLim_objects_that_the_level_allows()
+    public void a_zone_spawns_one_to_objLim_objects_that_the_level_allows()
     {
         Play.Game();
         Zone zone = Play.Zone;
@@ -252,7 +252,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_after_the_15th_level_the_end_screen_shows_the_totals_and_replay_starts_again()
+    public void after_the_15th_level_the_end_screen_shows_the_totals_and_replay_starts_again()
     {
         Manager manager = Play.Game();
         manager.levels = manager.levels.Take(15).ToArray();
@@ -281,7 +281,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_P_pauses_and_P_or_the_resume_button_goes_on()
+    public void P_pauses_and_P_or_the_resume_button_goes_on()
     {
         Play.Game();
         Assert.Null(GameObject.Find("PausePanel"));
@@ -304,7 +304,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_the_menu_loads_the_game_and_the_quit_buttons_end_the_program()
+    public void the_menu_loads_the_game_and_the_quit_buttons_end_the_program()
     {
         SceneManager.sceneBuilder = Scenes.Build;
         SceneManager.LoadScene(0);
